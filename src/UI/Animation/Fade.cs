@@ -84,33 +84,33 @@ namespace JALNERO.UI.Animation
             }
 
             Color col;
+            // The first image's tween, or with no images the first text's, carries the completion
+            // handler; all tweens share one duration, so it marks the end of the whole fade.
+            Action onFaded = () =>
+            {
+                if (destroy)
+                {
+                    // Destroys or hides the container field only; it is never filled in
+                    // automatically, so it must be assigned for this step to do anything.
+                    Destroy(getContainer());
+                }
+                else
+                {
+                    getContainer().SetActive(false);
+                }
+
+                if (endCallback != null)
+                {
+                    endCallback();
+                }
+            };
             for (int i = 0; i < imageComponents.Length; i++)
             {
                 col = imageComponents[i].color;
                 col.a = 0.0f;
-                // Only the first image's tween carries the completion handler; all tweens share
-                // one duration, so it marks the end of the whole fade. With no images at all,
-                // nothing is destroyed or hidden and the callback never runs.
                 if (i == 0)
                 {
-                    GlideUtils.GlideColor.TweenColor(tweener, imageComponents[i], "color", col, 0.32f, 0.0f).OnComplete(() =>
-                   {
-                       if (destroy)
-                       {
-                           // Destroys or hides the container field only; it is never filled in
-                           // automatically, so it must be assigned for this step to do anything.
-                           Destroy(getContainer());
-                       }
-                       else
-                       {
-                           getContainer().SetActive(false);
-                       }
-
-                       if (endCallback != null)
-                       {
-                           endCallback();
-                       }
-                   });
+                    GlideUtils.GlideColor.TweenColor(tweener, imageComponents[i], "color", col, 0.32f, 0.0f).OnComplete(onFaded);
                 }
                 else
                 {
@@ -121,7 +121,11 @@ namespace JALNERO.UI.Animation
             {
                 col = textComponents[i].color;
                 col.a = 0.0f;
-                GlideUtils.GlideColor.TweenColor(tweener, textComponents[i], "color", col, 0.32f, 0.0f);
+                Glide.Tween tween = GlideUtils.GlideColor.TweenColor(tweener, textComponents[i], "color", col, 0.32f, 0.0f);
+                if (i == 0 && imageComponents.Length == 0)
+                {
+                    tween.OnComplete(onFaded);
+                }
             }
         }
 
