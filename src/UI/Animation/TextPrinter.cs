@@ -66,6 +66,8 @@ namespace JALNERO.UI.Animation
             }
 
             textStartTime = Time.unscaledTime;
+            // A preset text never passes the setter, so its draw time is set here.
+            textDrawTime = Mathf.Min(textDrawRate * text.Length, maxTextDrawTime);
 
             // With no text preset, the text comes from the localized string, or else from whatever
             // the bound component already shows.
@@ -84,6 +86,10 @@ namespace JALNERO.UI.Animation
                     setText(textComponent.text);
                 }
             }
+            if (localizedStringEvent != null)
+            {
+                localizedStringEvent.OnUpdateString.AddListener(OnStringChanged);
+            }
             if (usingTm)
             {
                 updateText(0.0f);
@@ -100,6 +106,10 @@ namespace JALNERO.UI.Animation
             // Disabling writes the full text at once, so text interrupted mid-reveal is never left
             // partly hidden.
             done = true;
+            if (localizedStringEvent != null)
+            {
+                localizedStringEvent.OnUpdateString.RemoveListener(OnStringChanged);
+            }
             if (usingTm)
             {
                 textComponentTM.text = text;
@@ -122,9 +132,9 @@ namespace JALNERO.UI.Animation
 
         public void setTextInstant(string newText)
         {
-            // A start time of zero makes the elapsed fraction far past 1, so Update treats the
-            // text as already finished.
-            textStartTime = 0.0f;
+            // A start time of minus infinity makes the elapsed fraction infinite at any time, so
+            // Update treats the text as already finished.
+            textStartTime = float.NegativeInfinity;
             done = true;
             _text = newText;
 
@@ -188,6 +198,10 @@ namespace JALNERO.UI.Animation
                     else
                     {
                         textComponent.text = finalString;
+                    }
+                    if (endCallback != null)
+                    {
+                        endCallback();
                     }
                 }
             }
