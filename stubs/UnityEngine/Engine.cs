@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static List<GameObject> pendingDestroy = new List<GameObject>();
+        internal static List<GameObject> pendingDestroy = new List<GameObject>();
         internal bool destroyed;
 
         // As in Unity, the object goes at the end of the frame.
@@ -21,13 +21,13 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyPending(bool run)
+        internal static void DestroyPending()
         {
             List<GameObject> pending = new List<GameObject>(pendingDestroy);
             pendingDestroy.Clear();
             foreach (GameObject gameObject in pending)
             {
-                if (run && !gameObject.destroyed)
+                if (!gameObject.destroyed)
                 {
                     gameObject.DestroyNow();
                 }
@@ -280,14 +280,14 @@ namespace UnityEngine
                     }
                 }
             }
-            Object.DestroyPending(true);
+            Object.DestroyPending();
         }
 
         // Starts anew, as a new run of the player: no objects, and the clock at zero.
         public static void Reset()
         {
             GameObject.all.Clear();
-            Object.DestroyPending(false);
+            Object.pendingDestroy.Clear();
             Time.unscaledTime = 0.0f;
             Time.unscaledDeltaTime = 0.0f;
         }
