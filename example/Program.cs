@@ -58,17 +58,18 @@ namespace Example
             TextPrinter printer = label.AddComponent<TextPrinter>();
             printer.localizedStringEvent = localized;
             printer.SetEndCallback(() => Console.WriteLine("  printer end callback"));
+            Action printed = () => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}");
             label.SetActive(true);
-            Frames(() => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}"), 0.0f, 0.15f, 0.25f);
+            Frames(printed, 0.0f, 0.15f, 0.25f);
             printer.setText("Loading");
-            Frames(() => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}"), 0.1f, 0.15f);
+            Frames(printed, 0.1f, 0.15f);
             localized.StringReference.Text = "Bon retour";
             localized.RefreshString();
-            Frames(() => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}"), 0.1f, 0.25f);
+            Frames(printed, 0.1f, 0.25f);
             printer.setTextInstant("Ready to start the next mission");
-            Frames(() => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}"), 0.0f);
+            Frames(printed, 0.0f);
             printer.setText("Paused");
-            Frames(() => Console.WriteLine($"  t={Time.unscaledTime:0.00}  {text.text}"), 0.05f);
+            Frames(printed, 0.05f);
             label.SetActive(false);
             Console.WriteLine($"  disabled: {text.text}");
         }
