@@ -30,10 +30,11 @@ namespace JALNERO.Tests
         [InlineData(false, false)]
         [InlineData(true, true)]
         [InlineData(false, true)]
-        public void FadeOutDisablesButtonsThenDestroysOrHidesTheContainerAndCallsBack(bool destroy, bool textOnly)
+        [InlineData(false, false, false)]
+        public void FadeOutDisablesButtonsThenDestroysOrHidesTheContainerAndCallsBack(bool destroy, bool textOnly, bool hasContainer = true)
         {
             GameObject panel = Panel(textOnly);
-            panel.AddComponent<Fade>().container = panel;
+            panel.AddComponent<Fade>().container = hasContainer ? panel : null;
             panel.SetActive(true);
             Text text = panel.GetComponentsInChildren<Text>()[0];
             int ends = 0;
@@ -49,7 +50,7 @@ namespace JALNERO.Tests
             Assert.Equal(0.0f, text.color.a);
             Assert.Equal(1, ends);
             Assert.Equal(destroy, panel == null);
-            Assert.False(panel != null && panel.activeSelf);
+            Assert.Equal(!hasContainer, panel != null && panel.activeSelf);
         }
     }
 }

@@ -91,10 +91,10 @@ namespace JALNERO.UI.Animation
                 if (destroy)
                 {
                     // Destroys or hides the container field only; it is never filled in
-                    // automatically, so it must be assigned for this step to do anything.
+                    // automatically, so with none assigned this step does nothing.
                     Destroy(getContainer());
                 }
-                else
+                else if (getContainer() != null)
                 {
                     getContainer().SetActive(false);
                 }
