@@ -90,14 +90,7 @@ namespace JALNERO.UI.Animation
             {
                 localizedStringEvent.OnUpdateString.AddListener(OnStringChanged);
             }
-            if (usingTm)
-            {
-                updateText(0.0f);
-            }
-            else
-            {
-                updateText( 0.0f);
-            }
+            updateText(0.0f);
             done = false;
         }
 
