@@ -113,9 +113,9 @@ namespace JALNERO.UI.Animation
             }
         }
 
-        private void OnStringChanged(string arg0)
+        private void OnStringChanged(string newText)
         {
-            setText(arg0);
+            setText(newText);
         }
 
         public void setText(string newText)
